@@ -160,7 +160,10 @@ namespace UnityEngine {
 			Time.deltaTime=dt*Time.timeScale;
 			Time.time+=Time.deltaTime;
 			Time.realtimeSinceStartup+=dt;
-			foreach (GameObject g in GameObject.all.ToArray()) if (g.GetComponent<Animator>()!=null) g.GetComponent<Animator>().ClipsEnd();
+			foreach (GameObject g in GameObject.all.ToArray()) {
+				Animator a=g.GetComponent<Animator>();
+				if (a!=null) a.ClipsEnd();
+			}
 			foreach (MonoBehaviour b in Scripts()) if (!b.started) { b.started=true; b.Call("Start"); }
 			for (fixedTime+=Time.deltaTime; fixedTime>=Time.fixedDeltaTime; fixedTime-=Time.fixedDeltaTime) {
 				Each("FixedUpdate");
