@@ -164,8 +164,7 @@ public static class Host {
 		Obj("spine", root, 0, -0.5f);
 		GameObject body=Obj("Swing", null, 0, 1, typeof(Rigidbody2D), typeof(HingeJoint2D));
 		Obj("rope", body, 0, 1, typeof(SpriteRenderer)).transform.localScale=new Vector3(0.3f, 0, 1);
-		Obj("target", null, 0.3f, 5, typeof(Rigidbody2D)).transform.GetComponent<Rigidbody2D>().isKinematic=true;
-		Obj("target2", null, 0.3f, 5, typeof(Rigidbody2D)).transform.GetComponent<Rigidbody2D>().isKinematic=true;
+		foreach (string n in new[] { "target", "target2" }) Obj(n, null, 0.3f, 5, typeof(Rigidbody2D)).GetComponent<Rigidbody2D>().isKinematic=true;
 		Obj("Col_head", null, 0, 0, typeof(Collider2D), typeof(Sudar));
 		Obj("Col_hips", null, 0, 0, typeof(Collider2D), typeof(Sudar));
 		Obj("Puff", null, 0, 0, typeof(ParticleSystem), typeof(Renderer), typeof(ParticaleAnimator));
