@@ -21,7 +21,6 @@ public class Interfejs : MonoBehaviour {
 	public Sprite imgFXOff;
 	Audio audioC;
 	GameObject Shade;
-	static Dictionary<string, int> t;
 	string btnClicked="";
 	
 	// Use this for initialization
